@@ -66,7 +66,7 @@ public partial class users_userSchool : System.Web.UI.Page
     }
     protected void btnTakeSchool_Click(object sender, EventArgs e)
     {
-        Response.Redirect("userTest.aspx");
+        Response.Redirect("UserTest.aspx");
     }
     public bool loadPage(string mSQL)
     {
