@@ -25,7 +25,7 @@ public sealed class Site : IDisposable
         BaseUrl = $"http://127.0.0.1:{port}";
         process = Process.Start(new ProcessStartInfo("bash", $"start.sh {port}") { WorkingDirectory = Root })!;
         using var http = new HttpClient();
-        for (var until = DateTime.Now.AddMinutes(3); ; Thread.Sleep(1000))
+        for (var until = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
         {
             try
             {
