@@ -5,14 +5,14 @@ using Xunit;
 public class HistoryTests(Site site)
 {
     [Fact]
-    public void HistoryIsAPdfInDateOrder()
+    public async Task HistoryIsAPdfInDateOrder()
     {
         var browser = new Browser(site);
         browser.SignIn("1001", "alarm1");
         browser.Get("/History/History2.aspx");
         string link = Regex.Match(browser.Html, "<iframe src=\"(\\.\\./PDFs/[^\"]+\\.pdf)\"").Groups[1].Value;
         string pdf = Path.GetTempFileName();
-        File.WriteAllBytes(pdf, new HttpClient().GetByteArrayAsync(new Uri(new Uri(browser.Url), link)).Result);
+        File.WriteAllBytes(pdf, await new HttpClient().GetByteArrayAsync(new Uri(new Uri(browser.Url), link)));
         string text = Site.Run("pdftotext", $"-layout {pdf} -");
         Assert.Contains("Smith, John", text);
         string[] entries = ["R-2601", "Warning Letter", "INV-1001", "INV-1002", "R-2605", "INV-1003", "INV-1004"];

@@ -29,16 +29,16 @@ public class PasswordTests(Site site)
     [Theory]
     [InlineData("1003", "brown33", "abrown@example.com")]
     [InlineData("1004", "green44", "rentals@example.com")]
-    public void GoodChangeIsStoredAndMailed(string account, string password, string mailedTo)
+    public async Task GoodChangeIsStoredAndMailed(string account, string password, string mailedTo)
     {
         var smtp = new TcpListener(IPAddress.Loopback, 2525);
         smtp.Start();
         var mail = Task.Run(() => Receive(smtp));
         Assert.Contains("Password Changed", Change(ResetPage(account, password), password, "newpass9", "newpass9"));
-        Assert.True(mail.Wait(TimeSpan.FromSeconds(30)));
+        string conversation = await mail.WaitAsync(TimeSpan.FromSeconds(30));
         smtp.Stop();
-        Assert.Contains($"RCPT TO:<{mailedTo}>", mail.Result);
-        Assert.Contains("changed to: newpass9", mail.Result);
+        Assert.Contains($"RCPT TO:<{mailedTo}>", conversation);
+        Assert.Contains("changed to: newpass9", conversation);
         var again = new Browser(site);
         again.SignIn(account, "newpass9");
         Assert.EndsWith("/users/CitizenMain.aspx", again.Url);
