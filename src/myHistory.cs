@@ -42,10 +42,6 @@ public class myHistory
             return "";
         }
         mRows.Sort((a, b) => Convert.ToDateTime(a[0]).CompareTo(Convert.ToDateTime(b[0])));
-        if (mOrder != HistoryOrder.ChronologicalOrder)
-        {
-            mRows.Reverse();
-        }
         Document myDocument = new Document(PageSize.Letter);
         PdfWriter.GetInstance(myDocument, new FileStream(mPDFPath, FileMode.Create));
         myDocument.Open();

@@ -25,14 +25,16 @@ public sealed class Site : IDisposable
         BaseUrl = $"http://127.0.0.1:{port}";
         process = Process.Start(new ProcessStartInfo("bash", $"start.sh {port}") { WorkingDirectory = Root })!;
         using var http = new HttpClient();
-        for (var until = DateTime.Now.AddMinutes(5); ; Thread.Sleep(1000))
+        for (var until = DateTime.Now.AddMinutes(5); DateTime.Now < until && !process.HasExited; Thread.Sleep(1000))
         {
             try
             {
                 if (http.GetAsync(BaseUrl + "/users/Default.aspx").Result.IsSuccessStatusCode) return;
             }
-            catch (AggregateException) when (DateTime.Now < until && !process.HasExited) { }
+            catch (AggregateException) { }
         }
+        process.Kill(true);
+        throw new TimeoutException("start.sh did not serve the sign-in page");
     }
 
     public void Dispose() => process.Kill(true);
