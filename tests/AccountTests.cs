@@ -1,4 +1,5 @@
-using System.Web;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [Collection("site")]
@@ -25,12 +26,17 @@ public class AccountTests(Site site)
         browser.Post("btnSubmit", new() { ["grdOwed$ctl02$ckPayNow"] = "on", ["grdOwed$ctl04$ckPayNow"] = "on" });
         Assert.EndsWith("/users/FISJump.aspx", browser.Url);
         browser.Post("btnContinue");
-        var query = HttpUtility.ParseQueryString(new Uri(browser.Url).Query);
-        Assert.StartsWith(site.BaseUrl + "/link2gov/Default.aspx?", browser.Url);
-        Assert.Equal("225.00", query["PaymentAmount"]);
-        Assert.Equal("1001", query["UserPart1"]);
-        Assert.Equal("INV-1002,INV-1004", query["UserPart2"]);
-        Assert.Contains("nothing was paid", browser.Html);
+        Assert.EndsWith("/users/FISJump.aspx", browser.Url);
+        Assert.Contains("<form method=\"post\" action=\"/link2gov/Default.aspx\">", browser.Html);
+        var fields = Regex.Matches(browser.Html, "name=\"(\\w+)\" value=\"([^\"]*)\"").ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+        Assert.Equal("225.00", fields["PaymentAmount"]);
+        Assert.Equal("1001", fields["UserPart1"]);
+        Assert.Equal("INV-1002,INV-1004", fields["UserPart2"]);
+        Assert.Contains("MerchantPassword", fields.Keys);
+        using var http = new HttpClient();
+        string payment = http.PostAsync(site.BaseUrl + "/link2gov/Default.aspx", new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result;
+        Assert.Contains("Amount: 225.00", payment);
+        Assert.Contains("nothing was paid", payment);
     }
 
     [Fact]

@@ -38,7 +38,8 @@ public class PasswordTests(Site site)
         string conversation = await mail.WaitAsync(TimeSpan.FromSeconds(30));
         smtp.Stop();
         Assert.Contains($"RCPT TO:<{mailedTo}>", conversation);
-        Assert.Contains("changed to: newpass9", conversation);
+        Assert.Contains($"Account {account} has now been changed.", conversation);
+        Assert.DoesNotContain("newpass9", conversation);
         var again = new Browser(site);
         again.SignIn(account, "newpass9");
         Assert.EndsWith("/users/CitizenMain.aspx", again.Url);

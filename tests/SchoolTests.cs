@@ -38,4 +38,28 @@ public class SchoolTests(Site site)
             Site.Sql("Alarms.mdb", $"SELECT Remarks FROM ALARM_ACTIONS WHERE AlarmNo = '1001' AND LetterType = '{action}'"));
         Assert.Equal(int.Parse(notes) + (rightAnswers ? 1 : 0), int.Parse(Site.Sql("Alarms.mdb", "SELECT COUNT(*) FROM ALARM_NOTES")));
     }
+
+    [Fact]
+    public void TestAsksNoMoreQuestionsThanStoredAndScoresThose()
+    {
+        Site.Sql("FAQuiz.mdb", "UPDATE MainSettings SET NumberOfQuestions = 6");
+        try
+        {
+            var browser = new Browser(site);
+            browser.SignIn("1002", "secret2");
+            browser.Get("/users/userSchool.aspx");
+            browser.Post("btnTakeSchool");
+            var correct = Site.Sql("FAQuiz.mdb", "SELECT CASE CorrectResponse WHEN 1 THEN Answer1 WHEN 2 THEN Answer2 ELSE Answer3 END FROM FalseAlarmQuestions").Split('\n');
+            var answers = Regex.Matches(browser.Html, "name=\"(RadioList_\\d)\" value=\"([^\"]*)\"")
+                .Where(m => correct.Contains(m.Groups[2].Value)).ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+            Assert.Equal(5, answers.Count);
+            Assert.Contains("Congratulations!", browser.Post("btnOK1", answers));
+            Assert.Contains("score of 100.0", browser.Html);
+        }
+        finally
+        {
+            Site.Sql("FAQuiz.mdb", "UPDATE MainSettings SET NumberOfQuestions = 3");
+            Site.Sql("Alarms.mdb", "DELETE FROM ALARM_ACTIONS WHERE AlarmNo = '1002'");
+        }
+    }
 }

@@ -39,6 +39,14 @@ public partial class users_FISJump : System.Web.UI.Page
         mQueryString = mQueryString + "&UserPart5=";
         mQueryString = mQueryString + "&UserPart6=";
         string mURL = System.Configuration.ConfigurationManager.AppSettings["Link2GovSitePost"].ToString();
-        Response.Redirect(mURL + "?" + mQueryString);
+        Response.Clear();
+        Response.Write("<html><body onload=\"document.forms[0].submit()\"><form method=\"post\" action=\"" + HttpUtility.HtmlAttributeEncode(mURL) + "\">");
+        foreach (string mField in mQueryString.Split('&'))
+        {
+            string[] mPair = mField.Split(new char[] { '=' }, 2);
+            Response.Write("<input type=\"hidden\" name=\"" + mPair[0] + "\" value=\"" + HttpUtility.HtmlAttributeEncode(mPair[1]) + "\" />");
+        }
+        Response.Write("<noscript><input type=\"submit\" value=\"Continue\" /></noscript></form></body></html>");
+        Response.End();
     }
 }

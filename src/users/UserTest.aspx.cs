@@ -32,7 +32,7 @@ public partial class users_UserTest : System.Web.UI.Page
                     myReader = cmd.ExecuteReader();
                     if (myReader.Read())
                     {
-                        iMax = Convert.ToInt32(myReader["NumberOfQuestions"].ToString());
+                        iMax = Math.Min(Convert.ToInt32(myReader["NumberOfQuestions"].ToString()), mQcount);
                     }
                     myReader.Close();
                     cmd.CommandText = "SELECT AutoCount1 FROM FalseAlarmQuestions";
@@ -74,6 +74,7 @@ public partial class users_UserTest : System.Web.UI.Page
             }
             catch (Exception Err)
             {
+                cn.Close();
                 Response.Write("An error occurred initializing the alarm school test<br />" + Err.Message.ToString());
                 Response.End();
             }
@@ -151,6 +152,7 @@ public partial class users_UserTest : System.Web.UI.Page
         }
         catch (Exception Err)
         {
+            cn.Close();
             Response.Write("An error occurred preparing the alarm school test<br />" + Err.Message.ToString());
             Response.End();
         }
@@ -160,10 +162,11 @@ public partial class users_UserTest : System.Web.UI.Page
     }
     protected void btnSubmit_Click(object sender, EventArgs e)
     {
+        System.Data.OleDb.OleDbConnection cn = null;
         try
         {
             myDataAccess myData = new myDataAccess(Session["connectionString"].ToString());
-            System.Data.OleDb.OleDbConnection cn = new System.Data.OleDb.OleDbConnection();
+            cn = new System.Data.OleDb.OleDbConnection();
             string mDBPath = Server.MapPath("../App_Data/FAQuiz.mdb");
             cn.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + mDBPath + ";Persist Security Info=False";
             System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
@@ -178,7 +181,7 @@ public partial class users_UserTest : System.Web.UI.Page
             if (myReader.Read())
             {
                 mPassingScore = Convert.ToDouble(myReader["PassingScore"].ToString());
-                iNumOfQuestions = Convert.ToInt16(myReader["NumberOfQuestions"].ToString());
+                iNumOfQuestions = Math.Min(Convert.ToInt16(myReader["NumberOfQuestions"].ToString()), Session["QuestionsToCall"].ToString().Split(',').Length);
             }
             myReader.Close();
             for (int i = 1; i <= iNumOfQuestions; i++)
@@ -249,6 +252,7 @@ public partial class users_UserTest : System.Web.UI.Page
         }
         catch (Exception Err)
         {
+            if (cn != null) { cn.Close(); }
             Response.Write("An error occurred scoring the test results\r\n" + Err.Message.ToString());
             Response.End();
         }

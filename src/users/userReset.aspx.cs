@@ -60,7 +60,7 @@ public partial class users_userReset : System.Web.UI.Page
                 lblPWText.ForeColor = System.Drawing.Color.Red; return;
             }
             
-            myData.UpdateRecord("UPDATE ALARM_LICENSES Set [Password] = '" + txtNewPassword.Text.Replace("'", "''") + "' WHERE AlarmNo = '" + txtAccount.Text.Replace("'", "''") + "'");
+            myData.UpdateRecord("UPDATE ALARM_LICENSES Set [Password] = '" + pass1.Replace("'", "''") + "' WHERE AlarmNo = '" + txtAccount.Text.Replace("'", "''") + "'");
             lblDone.Text = "Password Changed";
             lblDone.ForeColor = System.Drawing.Color.Green;
             try
@@ -74,7 +74,6 @@ public partial class users_userReset : System.Web.UI.Page
 
                 if (!TO.Equals(""))
                 {
-                    string strPassword = myData.getPassword(strAccount, "AR", "");
                     string MailHost = ConfigurationManager.AppSettings["SMTPServer"].ToString();
                     string Juris = ConfigurationManager.AppSettings["JurisdictionName"].ToString();
                     string ContactHead = ConfigurationManager.AppSettings["ContactUsEmail"].ToString();
@@ -86,13 +85,13 @@ public partial class users_userReset : System.Web.UI.Page
                         mail.From = new System.Net.Mail.MailAddress(ContactHead);
                         mail.To.Add(new System.Net.Mail.MailAddress(TO));
                         mail.Subject = Juris + " Password Change";
-                        mail.Body = "The password for Account " + strAccount + " has now been changed to: " + strPassword
+                        mail.Body = "The password for Account " + strAccount + " has now been changed."
                             + "\r\n" + "\r\n" + " All passwords are Case SenSiTive";
                         System.Net.Mail.SmtpClient SmtpServer = new System.Net.Mail.SmtpClient();
                         SmtpServer.Host = MailHost;
                         SmtpServer.Send(mail);
-                        mail = null;
-                        SmtpServer = null;
+                        mail.Dispose();
+                        SmtpServer.Dispose();
                     }
                 }
             }
