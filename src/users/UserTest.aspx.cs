@@ -181,7 +181,7 @@ public partial class users_UserTest : System.Web.UI.Page
             if (myReader.Read())
             {
                 mPassingScore = Convert.ToDouble(myReader["PassingScore"].ToString());
-                iNumOfQuestions = Math.Min(Convert.ToInt16(myReader["NumberOfQuestions"].ToString()), Session["QuestionsToCall"].ToString().Split(',').Length);
+                iNumOfQuestions = Math.Min(Convert.ToInt16(myReader["NumberOfQuestions"].ToString()), mQuestionsToCall.Split(',').Length);
             }
             myReader.Close();
             for (int i = 1; i <= iNumOfQuestions; i++)
