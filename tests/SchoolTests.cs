@@ -21,19 +21,12 @@ public class SchoolTests(Site site)
     public void TestIsScoredAndRecorded(bool rightAnswers, string action, string shown)
     {
         var browser = new Browser(site);
-        browser.SignIn("1001", "alarm1");
-        browser.Get("/users/userSchool.aspx");
-        browser.Post("btnTakeSchool");
-        Assert.EndsWith("/users/UserTest.aspx", browser.Url);
-        var correct = Site.Sql("FAQuiz.mdb", "SELECT CASE CorrectResponse WHEN 1 THEN Answer1 WHEN 2 THEN Answer2 ELSE Answer3 END FROM FalseAlarmQuestions").Split('\n');
-        var answers = Regex.Matches(browser.Html, "name=\"(RadioList_\\d)\" value=\"([^\"]*)\"")
-            .Where(m => correct.Contains(m.Groups[2].Value) == rightAnswers).DistinctBy(m => m.Groups[1].Value)
-            .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+        var answers = TakeTest(browser, "1001", "alarm1", rightAnswers);
         Assert.Equal(3, answers.Count);
         string notes = Site.Sql("Alarms.mdb", "SELECT COUNT(*) FROM ALARM_NOTES");
         browser.Post("btnOK1", answers);
         Assert.Contains(shown, browser.Html);
-        Assert.Equal(rightAnswers ? 0 : 3, correct.Count(browser.Html.Contains));
+        Assert.Equal(rightAnswers ? 0 : 3, Correct().Count(browser.Html.Contains));
         Assert.Equal(rightAnswers ? "Alarm School score: 100.0" : "Alarm School score: 00.0",
             Site.Sql("Alarms.mdb", $"SELECT Remarks FROM ALARM_ACTIONS WHERE AlarmNo = '1001' AND LetterType = '{action}'"));
         Assert.Equal(int.Parse(notes) + (rightAnswers ? 1 : 0), int.Parse(Site.Sql("Alarms.mdb", "SELECT COUNT(*) FROM ALARM_NOTES")));
@@ -46,12 +39,7 @@ public class SchoolTests(Site site)
         try
         {
             var browser = new Browser(site);
-            browser.SignIn("1002", "secret2");
-            browser.Get("/users/userSchool.aspx");
-            browser.Post("btnTakeSchool");
-            var correct = Site.Sql("FAQuiz.mdb", "SELECT CASE CorrectResponse WHEN 1 THEN Answer1 WHEN 2 THEN Answer2 ELSE Answer3 END FROM FalseAlarmQuestions").Split('\n');
-            var answers = Regex.Matches(browser.Html, "name=\"(RadioList_\\d)\" value=\"([^\"]*)\"")
-                .Where(m => correct.Contains(m.Groups[2].Value)).ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+            var answers = TakeTest(browser, "1002", "secret2", true);
             Assert.Equal(5, answers.Count);
             Assert.Contains("Congratulations!", browser.Post("btnOK1", answers));
             Assert.Contains("score of 100.0", browser.Html);
@@ -61,5 +49,21 @@ public class SchoolTests(Site site)
             Site.Sql("FAQuiz.mdb", "UPDATE MainSettings SET NumberOfQuestions = 3");
             Site.Sql("Alarms.mdb", "DELETE FROM ALARM_ACTIONS WHERE AlarmNo = '1002'");
         }
+    }
+
+    private static string[] Correct() =>
+        Site.Sql("FAQuiz.mdb", "SELECT CASE CorrectResponse WHEN 1 THEN Answer1 WHEN 2 THEN Answer2 ELSE Answer3 END FROM FalseAlarmQuestions").Split('\n');
+
+    // Signs in, opens the test from the school and picks one right (or one wrong) answer for each question shown.
+    private static Dictionary<string, string> TakeTest(Browser browser, string account, string password, bool rightAnswers)
+    {
+        browser.SignIn(account, password);
+        browser.Get("/users/userSchool.aspx");
+        browser.Post("btnTakeSchool");
+        Assert.EndsWith("/users/UserTest.aspx", browser.Url);
+        var correct = Correct();
+        return Regex.Matches(browser.Html, "name=\"(RadioList_\\d)\" value=\"([^\"]*)\"")
+            .Where(m => correct.Contains(m.Groups[2].Value) == rightAnswers).DistinctBy(m => m.Groups[1].Value)
+            .ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
     }
 }
