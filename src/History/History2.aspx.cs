@@ -26,12 +26,12 @@ public partial class History_History2 : System.Web.UI.Page
         myReports myUserReport = new myReports();
         string mFileName = myUserReport.getFileName(mAlarmNo);
         string mPDFPath = myUserReport.getPDFPath(mWebConfigPath, mFileName);
-        bool dogOutLink = false;
+        bool bLinkInvoices = false;
         if (!Session["AgencyLettersFolder"].ToString().Equals("") && Session["AllowUserDrilldownToInvoices"].ToString().ToUpper().Equals("TRUE"))
         {
-            dogOutLink = true;
+            bLinkInvoices = true;
         }
-        string strFileName = myUserHistory.doHistory("<Default>", myHistory.HistoryOrder.ChronologicalOrder, myHistory.HistoryType.DetailedHistory, mAlarmNo, mLicType, null, 0, "", "", true, true, true, false, false, false, false, true, true, true, true, true, true, false, false, 0, mPDFPath, false, dogOutLink);
+        string strFileName = myUserHistory.doHistory("<Default>", myHistory.HistoryOrder.ChronologicalOrder, myHistory.HistoryType.DetailedHistory, mAlarmNo, mLicType, null, 0, "", "", true, true, true, false, false, false, false, true, true, true, true, true, true, false, false, 0, mPDFPath, false, bLinkInvoices);
         if (!strFileName.Equals(""))
         {
             string mPDFLink = "../PDFs/" + mFileName + ".pdf";

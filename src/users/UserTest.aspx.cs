@@ -192,8 +192,8 @@ public partial class users_UserTest : System.Web.UI.Page
                 System.Web.UI.Control myControl2 = Panel1.FindControl(mControlName2);
                 if (myControl1 != null && myControl2 != null)
                 {
-                    System.Web.UI.WebControls.RadioButtonList m_myRadioButtonList = (System.Web.UI.WebControls.RadioButtonList)myControl1;
-                    int mSelectedAnswer = m_myRadioButtonList.SelectedIndex + 1;
+                    System.Web.UI.WebControls.RadioButtonList myRadioButtonList = (System.Web.UI.WebControls.RadioButtonList)myControl1;
+                    int mSelectedAnswer = myRadioButtonList.SelectedIndex + 1;
                     string mQuestionNo = ((System.Web.UI.WebControls.Label)myControl2).Text;
                     cmd.CommandText = "SELECT CorrectResponse FROM FalseAlarmQuestions WHERE AutoCount1 = " + mQuestionNo;
                     myReader = cmd.ExecuteReader();
