@@ -24,14 +24,14 @@ public partial class users_CitizenMain : System.Web.UI.Page
             myDataAccess myData = new myDataAccess(Session["connectionString"].ToString());
             string mAlarmNo = Session["AlarmNo"].ToString().Replace("'", "''");
             string[] strArray = myData.getXXFields("SELECT LastName, FirstName FROM ALARM_LICENSES WHERE AlarmNo = '" + mAlarmNo + "'", 2);
-            string strTitle = strArray[0].ToString();
-            if (!strArray[1].ToString().Equals(""))
+            string strTitle = strArray[0];
+            if (!strArray[1].Equals(""))
             {
-                strTitle = strTitle + ", " + strArray[1].ToString();
+                strTitle = strTitle + ", " + strArray[1];
             }
             strArray = myData.getXXFields("SELECT StrNum + ' ' + FullStreet As tAddress, City, State, Zip FROM ALARM_LICENSES WHERE AlarmNo = '" + mAlarmNo + "'", 4);
             lblAccount.Text = Session["AlarmNo"].ToString();
-            lblNameAddress.Text = strTitle + "<br>" + strArray[0] + "<br>" + strArray[1].ToString() + ", " + strArray[2].ToString() + " " + strArray[3].ToString();
+            lblNameAddress.Text = strTitle + "<br>" + strArray[0] + "<br>" + strArray[1] + ", " + strArray[2] + " " + strArray[3];
             string strCount = myData.getOneField("SELECT COUNT(*) As tCnt FROM ALARM_RESPONSES WHERE IgnoreAlarm = 0 AND AlarmNo = '" + mAlarmNo + "'", true);
             lblFAs.Text = strCount;
             string strOwed = myData.getOneField("SELECT SUM(Charge - ((payment - refund) + adjudication)) As tOwed FROM ALARM_ACTIONS WHERE Charge > 0 AND AlarmNo = '" + mAlarmNo + "'", true);

@@ -62,11 +62,11 @@ public partial class users_UserTest : System.Web.UI.Page
                         UsedList[i] = iTemp;
                         if (mQuestionsToCall.Equals(""))
                         {
-                            mQuestionsToCall = mList[iTemp].ToString();
+                            mQuestionsToCall = mList[iTemp];
                         }
                         else
                         {
-                            mQuestionsToCall = mQuestionsToCall + "," + mList[iTemp].ToString();
+                            mQuestionsToCall = mQuestionsToCall + "," + mList[iTemp];
                         }
                     }
                 }
@@ -75,7 +75,7 @@ public partial class users_UserTest : System.Web.UI.Page
             catch (Exception Err)
             {
                 cn.Close();
-                Response.Write("An error occurred initializing the alarm school test<br />" + Err.Message.ToString());
+                Response.Write("An error occurred initializing the alarm school test<br />" + Err.Message);
                 Response.End();
             }
         }
@@ -153,7 +153,7 @@ public partial class users_UserTest : System.Web.UI.Page
         catch (Exception Err)
         {
             cn.Close();
-            Response.Write("An error occurred preparing the alarm school test<br />" + Err.Message.ToString());
+            Response.Write("An error occurred preparing the alarm school test<br />" + Err.Message);
             Response.End();
         }
         mDataReader = null;
@@ -226,7 +226,7 @@ public partial class users_UserTest : System.Web.UI.Page
             string mResultsOut = "";
             bool bPassedTest = false;
             string mTransType = "Alarm School (Failed)";
-            double mPassingRate = ((double)mCorrect / (double)iNumOfQuestions) * 100.00;
+            double mPassingRate = ((double)mCorrect / iNumOfQuestions) * 100.00;
             if (mPassingRate >= mPassingScore)
             {
                 bPassedTest = true;
@@ -253,7 +253,7 @@ public partial class users_UserTest : System.Web.UI.Page
         catch (Exception Err)
         {
             if (cn != null) { cn.Close(); }
-            Response.Write("An error occurred scoring the test results\r\n" + Err.Message.ToString());
+            Response.Write("An error occurred scoring the test results\r\n" + Err.Message);
             Response.End();
         }
     }

@@ -99,7 +99,7 @@ public partial class users_userReset : System.Web.UI.Page
         }
         catch (Exception ex)
         {
-            Response.Write("An error occurred changing password" + "\r\n"+ex.Message.ToString());
+            Response.Write("An error occurred changing password" + "\r\n"+ex.Message);
             Response.End();
         }
     }

@@ -114,7 +114,7 @@ public partial class users_userSchool : System.Web.UI.Page
         }
         catch (Exception Err)
         {
-            Response.Write("An error occurred loading the alarm school<br />" + Err.Message.ToString() + "<br />Path=" + mDBPath + "<br />" + iLine + "<br />" + mSQL);
+            Response.Write("An error occurred loading the alarm school<br />" + Err.Message + "<br />Path=" + mDBPath + "<br />" + iLine + "<br />" + mSQL);
             Response.End();
             return false;
         }
