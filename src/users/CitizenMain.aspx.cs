@@ -32,8 +32,7 @@ public partial class users_CitizenMain : System.Web.UI.Page
             strArray = myData.getXXFields("SELECT StrNum + ' ' + FullStreet As tAddress, City, State, Zip FROM ALARM_LICENSES WHERE AlarmNo = '" + mAlarmNo + "'", 4);
             lblAccount.Text = Session["AlarmNo"].ToString();
             lblNameAddress.Text = strTitle + "<br>" + strArray[0] + "<br>" + strArray[1] + ", " + strArray[2] + " " + strArray[3];
-            string strCount = myData.getOneField("SELECT COUNT(*) As tCnt FROM ALARM_RESPONSES WHERE IgnoreAlarm = 0 AND AlarmNo = '" + mAlarmNo + "'", true);
-            lblFAs.Text = strCount;
+            lblFAs.Text = myData.getOneField("SELECT COUNT(*) As tCnt FROM ALARM_RESPONSES WHERE IgnoreAlarm = 0 AND AlarmNo = '" + mAlarmNo + "'", true);
             string strOwed = myData.getOneField("SELECT SUM(Charge - ((payment - refund) + adjudication)) As tOwed FROM ALARM_ACTIONS WHERE Charge > 0 AND AlarmNo = '" + mAlarmNo + "'", true);
             if (strOwed.Equals(""))
             {
@@ -85,7 +84,6 @@ public partial class users_CitizenMain : System.Web.UI.Page
                     continue;
                 }
                 string mInvoiceNo = myInvoice["InvoiceNo"].ToString().Trim();
-                string mTempOut = myInvoice["tOwed"].ToString();
                 if (sbInvoicesPaid.ToString().Equals(""))
                 {
                     sbInvoicesPaid.Append(mInvoiceNo);
@@ -94,7 +92,7 @@ public partial class users_CitizenMain : System.Web.UI.Page
                 {
                     sbInvoicesPaid.Append("," + mInvoiceNo);
                 }
-                mAmountPaid += Convert.ToDouble(mTempOut);
+                mAmountPaid += Convert.ToDouble(myInvoice["tOwed"].ToString());
             }
         }
         if (sbInvoicesPaid.ToString().Equals(""))

@@ -95,7 +95,6 @@ public partial class users_UserTest : System.Web.UI.Page
                 myTABLE.BorderWidth = 0;
                 while (mDataReader.Read())
                 {
-                    string mTempOut = mDataReader["AutoCount1"].ToString().Trim();
                     TableRow myRow1 = new TableRow();
                     TableCell myCell1 = new TableCell();
                     TableCell myCell2 = new TableCell();
@@ -107,7 +106,7 @@ public partial class users_UserTest : System.Web.UI.Page
                     myLabel1.Visible = true;
                     Label myLabel2 = new Label();
                     myLabel2.ID = "lblQuestion_" + mCount1.ToString();
-                    myLabel2.Text = mTempOut;
+                    myLabel2.Text = mDataReader["AutoCount1"].ToString().Trim();
                     myLabel2.Visible = false;
                     myCell1.Width = Unit.Pixel(30);
                     myCell1.Text = mCount1.ToString();

@@ -99,8 +99,7 @@ public partial class users_userSchool : System.Web.UI.Page
             if (myReader.Read())
             {
                 lblCurrentPage.Text = myReader["PageNo"].ToString();
-                string mTempOut = myReader["PageText"].ToString();
-                Panel1.Controls.Add(new LiteralControl(mTempOut));
+                Panel1.Controls.Add(new LiteralControl(myReader["PageText"].ToString()));
                 iLine = "4 Close";
                 myReader.Close();
                 cn.Close();
